@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour with no members of its own.
+/// </summary>
+public class Shared : MonoBehaviour
+{
+    public Shared()
+    {
+    }
+}
