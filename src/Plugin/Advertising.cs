@@ -237,16 +237,16 @@ namespace Plugin
 			IAdvertising[] advertising = GetComponents<IAdvertising>();
 			foreach (var item in advertising)
 			{
-				// A network is initialized only once. The second check keeps only those that
-				// report initialized afterwards, since Initializate on the network can fail.
+				// A network is initialized only once. Every active network that reports initialized
+				// is kept, since Initializate on the network can fail.
 				if (item.Actived && !item.isInitializer())
 				{
 					item.Initializate (EventInterstitialPriority);
+				}
 
-					if (item.Actived && item.isInitializer())
-					{
-						m_advertisings.Add(item.Id,item);
-					}
+				if (item.Actived && item.isInitializer())
+				{
+					m_advertisings.Add(item.Id,item);
 				}
 			}
 

@@ -332,9 +332,7 @@ namespace Plugin
 				case BannerPosition.Top:
 				case BannerPosition.TopLeft:
 				case BannerPosition.TopRight:
-					// The bottom side passes PaddingPxBottom where the other sides pass dp values;
-					// the unit passed is kept as is.
-					UnityPlayer.setPaddingDp (UnityPlayer.PaddingDpLeft, getHeightBanner (), UnityPlayer.PaddingDpRight, UnityPlayer.PaddingPxBottom);
+					UnityPlayer.setPaddingDp (UnityPlayer.PaddingDpLeft, getHeightBanner (), UnityPlayer.PaddingDpRight, UnityPlayer.PaddingDpBottom);
 					break;
 				}
 			}
@@ -349,7 +347,7 @@ namespace Plugin
 				case BannerPosition.Top:
 				case BannerPosition.TopLeft:
 				case BannerPosition.TopRight:
-					UnityPlayer.setPaddingDp (UnityPlayer.PaddingDpLeft, 0, UnityPlayer.PaddingDpRight, UnityPlayer.PaddingPxBottom);
+					UnityPlayer.setPaddingDp (UnityPlayer.PaddingDpLeft, 0, UnityPlayer.PaddingDpRight, UnityPlayer.PaddingDpBottom);
 					break;
 				}
 			}

@@ -1,0 +1,13 @@
+namespace Plugin
+{
+	public enum EventTypes
+	{
+		FetchFailed,
+		FetchSuccess,
+		Failed,
+		Opened,
+		Skipped,
+		Finished,
+		Closed
+	}
+}

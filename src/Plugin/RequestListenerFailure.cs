@@ -1,0 +1,7 @@
+namespace Plugin
+{
+	/// <summary>
+	/// The web service failed with this http code.
+	/// </summary>
+	public delegate void RequestListenerFailure (int code);
+}
