@@ -1,5 +1,5 @@
 // Stand-in for the plugin's Java com.plugin.Offerwall.Offerwall: fetch and show answer a frame
-// later through the IOfferwallListener methods. NoFill makes fetches fail.
+// later through the IOfferwallListener methods. NoFill makes fetches and shows fail.
 using android.content;
 using UnityEngine;
 
@@ -33,7 +33,7 @@ namespace com.plugin.Offerwall
 
 		public void show()
 		{
-			bool shown = m_available;
+			bool shown = m_available && !NoFill;
 			m_available = false;
 			Engine.Later(() =>
 			{

@@ -1,5 +1,5 @@
 // Stand-in for the AdColony SDK: videos for the configured zones. Availability is announced a
-// frame after Configure, and again after each video; NoFill makes zones unavailable.
+// frame after Configure, and a frame after each video; NoFill makes zones unavailable.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -71,8 +71,8 @@ public static class AdColony
 				OnVideoFinished(true);
 			if (OnVideoFinishedWithInfo != null)
 				OnVideoFinishedWithInfo(new AdColonyAd(zoneId));
+			Announce(zoneId);
 		});
-		Announce(zoneId);
 	}
 
 	static void Announce(string zoneId)

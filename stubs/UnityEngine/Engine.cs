@@ -84,6 +84,8 @@ namespace UnityEngine
 		{
 			time += FRAME;
 			s_frame++;
+			List<Action> later = s_later;
+			s_later = new List<Action>();
 
 			foreach (MonoBehaviour script in s_starting.ToArray())
 			{
@@ -94,8 +96,6 @@ namespace UnityEngine
 				}
 			}
 
-			List<Action> later = s_later;
-			s_later = new List<Action>();
 			foreach (Action action in later)
 				Guard(action);
 
