@@ -49,8 +49,8 @@ namespace PluginTests
 
 		/// <summary>
 		/// The "Advertising" GameObject as a scene holds it: built inactive with WebService,
-		/// Advertising and the networks that add puts on it, then activated; the web service
-		/// answers with priority, and one frame runs (Start, the first connect).
+		/// Advertising and the networks that add puts on it, then activated, and one frame runs
+		/// (Start, the first connect); the web service answers with priority a frame later.
 		/// </summary>
 		protected static Advertising Build(string priority, Action<GameObject> add)
 		{
