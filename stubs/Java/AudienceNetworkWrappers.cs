@@ -12,13 +12,11 @@ namespace com.plugin.Wrappers.AudienceNetwork
 		public static bool NoFill;
 
 		readonly AndroidJavaProxy m_listener;
-		public readonly string PlacementId;
 		bool m_loaded;
 		bool m_destroyed;
 
 		public AudienceNetworkWrappers(string placementId, AndroidJavaProxy listener, Context ctx)
 		{
-			PlacementId = placementId;
 			m_listener = listener;
 		}
 

@@ -13,12 +13,6 @@ public enum ADCVideoZoneType
 
 public class AdColonyAd
 {
-	public readonly string ZoneId;
-
-	public AdColonyAd(string zoneId)
-	{
-		ZoneId = zoneId;
-	}
 }
 
 public static class AdColony
@@ -70,7 +64,7 @@ public static class AdColony
 			if (OnVideoFinished != null)
 				OnVideoFinished(true);
 			if (OnVideoFinishedWithInfo != null)
-				OnVideoFinishedWithInfo(new AdColonyAd(zoneId));
+				OnVideoFinishedWithInfo(new AdColonyAd());
 			Announce(zoneId);
 		});
 	}

@@ -2,7 +2,6 @@
 // load a frame later. NoFill makes loads fail; LeaveApplicationOnShow stands for the user tapping
 // a shown interstitial, which leaves the application before it closes.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -17,26 +16,16 @@ namespace GoogleMobileAds.Api
 	{
 		public const string TestDeviceSimulator = "SIMULATOR";
 
-		public readonly List<string> TestDevices;
-
-		AdRequest(List<string> testDevices)
-		{
-			TestDevices = testDevices;
-		}
-
 		public class Builder
 		{
-			readonly List<string> m_testDevices = new List<string>();
-
 			public Builder AddTestDevice(string deviceId)
 			{
-				m_testDevices.Add(deviceId);
 				return this;
 			}
 
 			public AdRequest Build()
 			{
-				return new AdRequest(new List<string>(m_testDevices));
+				return new AdRequest();
 			}
 		}
 	}
