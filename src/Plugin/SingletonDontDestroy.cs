@@ -55,7 +55,7 @@ namespace Plugin
 					}
 				}
 			}
-			else 
+			else if (m_instance != this)
 			{
 				DestroyImmediate(this.gameObject);
 			}

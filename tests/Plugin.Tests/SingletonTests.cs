@@ -43,5 +43,22 @@ namespace PluginTests
 			Assert.True(first != null);
 			Assert.Same(scene, SingletonDontDestroy<AdvertisingAppNext>.Instance);
 		}
+
+		[Fact]
+		public void AComponentFoundBeforeItsAwakeStays()
+		{
+			// Advertising's Awake applies the debug FBID through the Audience Network's Instance,
+			// which finds that component on the same GameObject before its own Awake.
+			GameObject go = new GameObject("Advertising");
+			go.SetActive(false);
+			Advertising advertising = go.AddComponent<Advertising>();
+			advertising.debugRequestPriority = true;
+			advertising.requestPriority = "{\"PRIORIDAD\":[{\"FBID\":\"42_7\"}]}";
+			AdvertisingAudienceNetwork facebook = go.AddComponent<AdvertisingAudienceNetwork>();
+			go.SetActive(true);
+			Assert.True(go != null);
+			Assert.Same(facebook, SingletonDontDestroy<AdvertisingAudienceNetwork>.Instance);
+			Assert.True(advertising.isSupportInterstitial(Advertising.FACEBOOK));
+		}
 	}
 }
