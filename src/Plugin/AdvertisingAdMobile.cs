@@ -216,9 +216,7 @@ namespace Plugin
 				m_eventInterstitial = e;
 			}
 
-			// m_interstitial is null until InitializateInterestinal runs, so calling this with
-			// interstitials never enabled throws instead of reporting Failed.
-			if (m_initializer && m_interstitial.IsLoaded ())
+			if (m_initializer && m_interstitial != null && m_interstitial.IsLoaded ())
 			{
 				m_interstitial.Show ();
 				return true;
@@ -237,6 +235,10 @@ namespace Plugin
 			{
 				m_eventInterstitial = e;
 			}
+			if (m_interstitial == null)
+			{
+				return;
+			}
 			if (!isAvailableInterstitial ())
 			{
 				// Uses the builder made in Initializate; a load is requested only when nothing is
@@ -251,7 +253,7 @@ namespace Plugin
 
 		public bool isAvailableInterstitial ()
 		{
-			return m_initializer && m_interstitial.IsLoaded ();
+			return m_initializer && m_interstitial != null && m_interstitial.IsLoaded ();
 		}
 		// ---------------------------------------------------------
 	
@@ -276,6 +278,7 @@ namespace Plugin
 					m_banner.Destroy ();
 				}
 				m_showBanner = false;
+				m_availableBanner = false;
 				updateOverlap ();
 				m_banner = new BannerView (AdMobileBannerId, AdSize.Banner, (AdPosition)positionBanner);
 				m_banner.AdOpened += AdOpenedBanner;
@@ -364,15 +367,12 @@ namespace Plugin
 
 				return true;
 			}
-			// A failed show also clears the flag, so a banner that was showing is then treated as
-			// hidden without calling Hide.
-			m_showBanner = false;
 			return false;
 		}
 
 		public void HideBanner ()
 		{
-			if (m_banner != null && m_showBanner && isAvailableBanner())
+			if (m_banner != null && m_showBanner)
 			{
 				m_banner.Hide ();
 				m_showBanner = false;
@@ -383,9 +383,7 @@ namespace Plugin
 
 		public bool isShowBanner ()
 		{
-			// Also requires a loaded banner, so after a failed reload this reports false even if
-			// the view was shown.
-			return m_banner != null && m_showBanner && m_availableBanner;
+			return m_banner != null && m_showBanner;
 		}
 
 		public void FetchBanner ()
@@ -498,8 +496,8 @@ namespace Plugin
 		
 		protected void AdLoadedBanner(object sender, EventArgs args)
 		{
-			// The banner's availability flag is driven only by these load callbacks and is never
-			// cleared by Hide.
+			// The banner's availability flag is set by these load callbacks and cleared when a new
+			// banner is configured, never by Hide.
 			m_availableBanner = true;
 			if (m_eventBanner != null && m_eventBanner.CallbackResult != null)
 			{

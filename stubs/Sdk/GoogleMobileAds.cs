@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): an interstitial and a banner that
-// load a frame later. NoFill makes loads fail; LeaveApplicationOnShow stands for the user tapping
-// a shown interstitial, which leaves the application before it closes.
+// load a frame later; the banner loads again every minute. NoFill makes loads fail;
+// LeaveApplicationOnShow stands for the user tapping a shown interstitial, which leaves the
+// application before it closes.
 using System;
 using UnityEngine;
 
@@ -131,8 +132,16 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView : Ad
 	{
+		/// <summary>
+		/// Seconds of game time after which a banner loads its next ad by itself, as the SDK
+		/// refreshes it, until it is destroyed.
+		/// </summary>
+		public const double REFRESH = 60;
+
 		readonly AdSize m_size;
 		readonly AdPosition m_position;
+		bool m_destroyed;
+		int m_loads;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position) : base(adUnitId)
 		{
@@ -140,9 +149,20 @@ namespace GoogleMobileAds.Api
 			m_position = position;
 		}
 
+		public new void LoadAd(AdRequest request)
+		{
+			int load = ++m_loads;
+			base.LoadAd(request);
+			Engine.Later(() =>
+			{
+				if (load == m_loads && !m_destroyed)
+					LoadAd(request);
+			}, REFRESH);
+		}
+
 		public void Show()
 		{
-			Console.WriteLine("[banner] shown at " + m_position + " (" + m_size.Width + "x" + m_size.Height + ")");
+			Console.WriteLine("[banner] shown at " + m_position + " (" + m_size.Width + "x" + m_size.Height + ")" + (m_loaded ? "" : " with no ad"));
 		}
 
 		public void Hide()
@@ -152,6 +172,7 @@ namespace GoogleMobileAds.Api
 
 		public void Destroy()
 		{
+			m_destroyed = true;
 		}
 	}
 }

@@ -62,6 +62,17 @@ namespace UnityEngine
 			s_later.Add(action);
 		}
 
+		/// <summary>
+		/// What an SDK does after a while: it runs at the first frame that many seconds later.
+		/// </summary>
+		internal static void Later(Action action, double seconds)
+		{
+			double at = time + seconds;
+			Action wait = null;
+			wait = () => { if (time + 1e-6 < at) Later(wait); else action(); };
+			Later(wait);
+		}
+
 		internal static void Awake(Component component)
 		{
 			MonoBehaviour script = component as MonoBehaviour;

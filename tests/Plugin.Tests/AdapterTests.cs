@@ -37,6 +37,22 @@ namespace PluginTests
 		}
 
 		[Fact]
+		public void AdMobileWithInterstitialsOffFailsTheShowAndLoadsNothing()
+		{
+			AdvertisingAdMobile adMobile = null;
+			Build(null, go =>
+			{
+				adMobile = AdMob(go);
+				adMobile.enabledInterstitial = false;
+			});
+			Assert.False(adMobile.isAvailableInterstitial());
+			Assert.False(adMobile.ShowInterstitial(Listener(m_events)));
+			adMobile.FetchInterstitial(null);
+			Engine.Update(Engine.FRAME);
+			Assert.Equal(new[] { "Failed:3" }, m_events);
+		}
+
+		[Fact]
 		public void AppLovinReadsTheEventStrings()
 		{
 			AdvertisingAppLovin appLovin = null;

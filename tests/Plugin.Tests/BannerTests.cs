@@ -33,6 +33,36 @@ namespace PluginTests
 			advertising.ConfigurateBanner(Advertising.ADMOBILE);
 			Assert.False(advertising.isShowBanner(Advertising.ADMOBILE));
 			Assert.Contains("[banner] hidden", Log.ToString());
+			// The new banner loads its own ad before it can show.
+			Assert.False(advertising.isAvailableBanner(Advertising.ADMOBILE));
+			Engine.Update(Engine.FRAME);
+			Assert.True(advertising.isAvailableBanner(Advertising.ADMOBILE));
+		}
+
+		[Fact]
+		public void AShownBannerHidesAfterAnotherShowOrAFailedRefresh()
+		{
+			Advertising advertising = Build(null, go => AdMob(go).disabledOverlapBanner = true);
+			Plugin.Unity.UnityPlayerResizable.setPaddingDp(0, 0, 0, 0);
+			advertising.ConfigurateBanner(Advertising.ADMOBILE);
+			Engine.Update(Engine.FRAME);
+
+			advertising.ShowBanner(Advertising.ADMOBILE);
+			advertising.ShowBanner(Advertising.ADMOBILE);
+			Assert.True(advertising.isShowBanner(Advertising.ADMOBILE));
+			advertising.HideBanner(Advertising.ADMOBILE);
+			Assert.False(advertising.isShowBanner(Advertising.ADMOBILE));
+			Assert.Equal(new[] { 0, 0, 0, 0 }, com.plugin.Unity.UnityPlayerResizable.PaddingDp);
+
+			// A failed refresh leaves the shown banner on screen until it is hidden.
+			advertising.ShowBanner(Advertising.ADMOBILE);
+			GoogleMobileAds.Api.MobileAds.NoFill = true;
+			Engine.Update(GoogleMobileAds.Api.BannerView.REFRESH);
+			Assert.False(advertising.isAvailableBanner(Advertising.ADMOBILE));
+			Assert.True(advertising.isShowBanner(Advertising.ADMOBILE));
+			advertising.HideBanner(Advertising.ADMOBILE);
+			Assert.False(advertising.isShowBanner(Advertising.ADMOBILE));
+			Assert.Equal(new[] { 0, 0, 0, 0 }, com.plugin.Unity.UnityPlayerResizable.PaddingDp);
 		}
 
 		[Fact]
