@@ -253,9 +253,7 @@ namespace Plugin
 
 		public bool isAvailableVideo ()
 		{
-			// Availability checks the preloaded interstitial video state from AppLovin, not a
-			// rewarded-specific call.
-			return m_initializer && !m_videoOverQuota && AppLovin.IsPreloadedInterstitialVideo ();
+			return m_initializer && !m_videoOverQuota && AppLovin.IsIncentInterstitialReady ();
 		}
 		// ---------------------------------------------------------
 

@@ -68,7 +68,7 @@ public static class AppLovin
 		});
 	}
 
-	public static bool IsPreloadedInterstitialVideo()
+	public static bool IsIncentInterstitialReady()
 	{
 		return s_rewarded;
 	}
