@@ -422,7 +422,7 @@ namespace Plugin
 										tracking.force = s.Length  == 1  ? s == "1" ? true : false : false;
 										if (s.Length > 1) {
 											tracking.values = Array.ConvertAll (s.Split(','), 
-												new Converter<string, float>(s1 => float.Parse(s1))); 
+												new Converter<string, float>(s1 => float.Parse(s1, System.Globalization.CultureInfo.InvariantCulture))); 
 										}
 
 										item.Value.Actived = true;

@@ -58,6 +58,26 @@ namespace PluginTests
 		}
 
 		[Fact]
+		public void TheRangeReadsTheSameInADeviceLanguageWithADecimalComma()
+		{
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("es-ES");
+			try
+			{
+				// This install's share is 0.75, in the range [0.5, 1).
+				PlayerPrefs.SetFloat("Tracking_share", 0.75f);
+				int tracked = AppNextJava.Tracked;
+				Build("{\"PRIORIDAD\":[{\"AN2\":\"0.5,1\"}]}", go => go.AddComponent<AdvertisingAppNext>());
+				Engine.Update(Engine.FRAME);
+				Assert.Equal(tracked + 1, AppNextJava.Tracked);
+			}
+			finally
+			{
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+		}
+
+		[Fact]
 		public void AdvertisingTracksForACallerWhenConnected()
 		{
 			AdvertisingAppsFlyer appsFlyer = null;
