@@ -6,7 +6,7 @@ namespace com.plugin.Unity
 	{
 		public static int[] PaddingDp = new int[4];
 		public static int[] PaddingPx = new int[4];
-		public static uint BackgroundColor;
+		public static int BackgroundColor;
 
 		public static void setPaddingDp(int left, int top, int right, int bottom)
 		{
@@ -18,7 +18,7 @@ namespace com.plugin.Unity
 			PaddingPx = new int[] { left, top, right, bottom };
 		}
 
-		public static void setBackgroundColor(uint color)
+		public static void setBackgroundColor(int color)
 		{
 			BackgroundColor = color;
 		}

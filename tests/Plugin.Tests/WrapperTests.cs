@@ -125,9 +125,9 @@ namespace PluginTests
 			Assert.Equal(8, Plugin.Unity.UnityPlayerResizable.PaddingPxBottom);
 
 			Plugin.Unity.UnityPlayerResizable.setBackgroundColor(new Color(1, 0, 0, 1));
-			Assert.Equal(0xFF0000FFu, PlayerView.BackgroundColor);
+			Assert.Equal(unchecked((int)0xFF0000FF), PlayerView.BackgroundColor);
 			Plugin.Unity.UnityPlayerResizable.setBackgroundColor(new Color(0, 0, 1, 0));
-			Assert.Equal(0x0000FF00u, PlayerView.BackgroundColor);
+			Assert.Equal(0x0000FF00, PlayerView.BackgroundColor);
 		}
 
 		[Fact]

@@ -70,7 +70,7 @@ namespace Plugin.Unity
 
             Debug.Log(unityClearColor);
             AndroidJavaClass clazz = new AndroidJavaClass(CLASS);
-            clazz.CallStatic("setBackgroundColor", unityClearColor);
+            clazz.CallStatic("setBackgroundColor", (int)unityClearColor);
         }
     }
 }
