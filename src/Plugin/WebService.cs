@@ -60,6 +60,10 @@ namespace Plugin
 			// The base Awake must run first so duplicate instances are destroyed before they send
 			// another registration.
 			base.Awake ();
+			if (this == null)
+			{
+				return;
+			}
 			
 			// The context and application id are set on the Java side before the insert-user
 			// request is executed.

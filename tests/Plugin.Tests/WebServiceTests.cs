@@ -19,6 +19,11 @@ namespace PluginTests
 			Assert.Contains("User ID: " + registered, Log.ToString());
 			// No configuration for the application: the priorities fail and change nothing.
 			Assert.Contains("Advertising Request http web service error : 404", Log.ToString());
+
+			// The start scene loaded again: its copy is destroyed and registers no one.
+			Build(null, go => { });
+			Engine.Update(Engine.FRAME);
+			Assert.Equal(registered, Stubs.WebServer.Users(APP).Count);
 		}
 	}
 }
