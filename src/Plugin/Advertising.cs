@@ -529,7 +529,8 @@ namespace Plugin
 		/// <summary>
 		/// Field initializers cannot use "this", so the handler goes through the singleton
 		/// Instance. FetchSuccess releases the fetch wait and Failed moves the rotation on. The
-		/// other event types are forwarded to the caller's listener when there is one.
+		/// other event types are forwarded to the caller's listener when there is one, and Closed
+		/// also ends the show.
 		/// </summary>
 		AdvertisingEvent EventInterstitialPriority    = new AdvertisingEvent {CallbackResult = (e) => {
 			switch (e.EventType)
@@ -540,7 +541,7 @@ namespace Plugin
 				case EventTypes.Opened  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult (EventTypes.Opened, e.Advertising)); break;
 				case EventTypes.Skipped  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult (EventTypes.Skipped, e.Advertising)); break;
 				case EventTypes.Finished  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult (EventTypes.Finished, e.Advertising)); break;
-				case EventTypes.Closed  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult (EventTypes.Closed, e.Advertising)); break;
+				case EventTypes.Closed  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowInterstitial.CallbackResult(new EventResult (EventTypes.Closed, e.Advertising)); SingletonDontDestroy<Advertising>.Instance.CloseInterstitial (); break;
 		    }
 		}};
 
@@ -568,9 +569,11 @@ namespace Plugin
 		private bool m_cancel         = false;
 		private bool m_fethInterstitial = false;
 		private bool m_nextInterstitial = false;
+		private bool m_closeInterstitial = false;
 		private bool m_isWaitFechInterstitial = false;
 		private bool m_fethVideo = false;
 		private bool m_nextVideo = false;
+		private bool m_closeVideo = false;
 
 		/// <summary>
 		/// This works only while a show routine is waiting for the first fetch; otherwise it does
@@ -589,8 +592,10 @@ namespace Plugin
 		{
 			// Every show first blocks until some interstitial reports FetchSuccess through
 			// EventInterstitialPriority. m_fethInterstitial is never reset in this class, so after
-			// the first success this wait passes at once.
-			yield return StartCoroutine (WaitFetchInterstitial());
+			// the first success this wait passes at once. The quit-time ad does not wait, so the app
+			// still quits when nothing has loaded.
+			if (listener != EventInterstitialOutAndQuit)
+				yield return StartCoroutine (WaitFetchInterstitial());
 
 			// CancelInterstitial sets m_cancel and releases the fetch wait, so the routine lands
 			// here and returns without showing anything or raising Failed.
@@ -617,6 +622,8 @@ namespace Plugin
 						CurrentPriorityInterstitial = (CurrentPriorityInterstitial + 1) % list.Length;
 					
 					Debug.Log ("  ShowInterstitial >> " + index);
+					m_nextInterstitial = false;
+					m_closeInterstitial = false;
 					ShowInterstitial (listener, list [index]);
 				} else {
 					Debug.Log ("  FetchInterstitial >> " + index);
@@ -626,10 +633,11 @@ namespace Plugin
 					continue;
 				}
 
-				// Waits for a Failed event (NextInterstitial) before trying the next network. If
-				// the shown ad never fails, this coroutine stays suspended for as long as the
-				// object lives.
+				// Waits for a Failed event (NextInterstitial) before trying the next network; once
+				// the shown ad closes, the show is over.
 				yield return StartCoroutine (WaitNextInterstitial());
+				if (m_closeInterstitial)
+					yield break;
 			}
 
 			// Reached only after every entry was skipped or failed; the caller then gets Failed
@@ -637,11 +645,15 @@ namespace Plugin
 			if (m_eventShowInterstitial != null && m_eventShowInterstitial.CallbackResult != null) {
 				m_eventShowInterstitial.CallbackResult (new EventResult (EventTypes.Failed, null));
 			}
+
+			if (listener == EventInterstitialOutAndQuit) {
+				Application.Quit ();
+			}
 		}
 
 		private IEnumerator WaitNextInterstitial()
 		{
-			while (!m_nextInterstitial) {
+			while (!m_nextInterstitial && !m_closeInterstitial) {
 				yield return 0;
 			}
 
@@ -666,13 +678,18 @@ namespace Plugin
 			m_fethInterstitial = true;
 		}
 
+		// A close that follows a failure still moves the rotation on.
+		void CloseInterstitial(){
+			m_closeInterstitial = !m_nextInterstitial;
+		}
+
 		#endregion
 
 		#region Video rewarded
 
 		private IEnumerator WaitNextVideo()
 		{
-			while (!m_nextVideo) {
+			while (!m_nextVideo && !m_closeVideo) {
 				yield return 0;
 			}
 
@@ -685,6 +702,10 @@ namespace Plugin
 
 		void FethVideo(){
 			m_fethVideo = true;
+		}
+
+		void CloseVideo(){
+			m_closeVideo = !m_nextVideo;
 		}
 
 		public void ShowVideoPriority(AdvertisingEvent events = null)
@@ -711,7 +732,7 @@ namespace Plugin
 				case EventTypes.Opened  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult (EventTypes.Opened, e.Advertising)); break;
 				case EventTypes.Skipped  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult (EventTypes.Skipped, e.Advertising)); break;
 				case EventTypes.Finished  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult (EventTypes.Finished, e.Advertising)); break;
-				case EventTypes.Closed  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult (EventTypes.Closed, e.Advertising)); break;
+				case EventTypes.Closed  : if (SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo != null && SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult != null) SingletonDontDestroy<Advertising>.Instance.m_eventShowVideo.CallbackResult(new EventResult (EventTypes.Closed, e.Advertising)); SingletonDontDestroy<Advertising>.Instance.CloseVideo (); break;
 			}
 		}};
 
@@ -734,6 +755,8 @@ namespace Plugin
 						CurrentPriorityVideo = (CurrentPriorityVideo + 1) % list.Length;
 
 					Debug.Log ("  ShowVideo >> " + index);
+					m_nextVideo = false;
+					m_closeVideo = false;
 					ShowVideo (listener, list [index]);
 				} else {
 					Debug.Log ("  FetchInterstitial >> " + index);
@@ -742,8 +765,10 @@ namespace Plugin
 				}
 
 				// Waits for Failed through EventVideoPriority before trying the next video
-				// network.
+				// network; once the shown video closes, the show is over.
 				yield return StartCoroutine (WaitNextVideo());
+				if (m_closeVideo)
+					yield break;
 			}
 		
 			if (m_eventShowVideo != null && m_eventShowVideo.CallbackResult != null) {

@@ -1,5 +1,6 @@
 // Stand-in for the AdColony SDK: videos for the configured zones. Availability is announced a
-// frame after Configure, and a frame after each video; NoFill makes zones unavailable.
+// frame after Configure, and a frame after each video; NoFill makes zones unavailable, and a video
+// shown under it does not play.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -57,12 +58,13 @@ public static class AdColony
 		if (!IsVideoAvailable(zoneId))
 			return;
 		s_available[zoneId] = false;
+		bool shown = !NoFill;
 		Engine.Later(() =>
 		{
-			if (OnVideoStarted != null)
+			if (shown && OnVideoStarted != null)
 				OnVideoStarted();
 			if (OnVideoFinished != null)
-				OnVideoFinished(true);
+				OnVideoFinished(shown);
 			if (OnVideoFinishedWithInfo != null)
 				OnVideoFinishedWithInfo(new AdColonyAd());
 			Announce(zoneId);

@@ -62,6 +62,29 @@ namespace PluginTests
 		}
 
 		[Fact]
+		public void AShowEndsWhenItsAdClosesSoALaterFailureShowsNoOtherAd()
+		{
+			Advertising advertising = Build(null, go => { AdMob(go); Lovin(go); Wall(go); });
+			advertising.frequencyInterstitial = 1;
+			advertising.enableRotationInterstitial = false;
+			advertising.priorityInterstital = new[] { Advertising.ADMOBILE, Advertising.APPLOVIN };
+			Engine.Update(Engine.FRAME);
+
+			advertising.ShowInterstitialPriority(Listener(m_events));
+			Engine.Update(Engine.FRAME);
+			// AdMob has closed and is loading again, so a show by id fails.
+			advertising.ShowInterstitial(null, Advertising.ADMOBILE);
+			Engine.Update(0.3);
+
+			// The next show moves on from the failing offerwall as before.
+			com.plugin.Offerwall.Offerwall.NoFill = true;
+			advertising.priorityInterstital = new[] { Advertising.OFFERWALL, Advertising.ADMOBILE };
+			advertising.ShowInterstitialPriority(Listener(m_events));
+			Engine.Update(0.3);
+			Assert.Equal(new[] { "Opened:3", "Skipped:3", "Closed:3", "Opened:3", "Skipped:3", "Closed:3" }, m_events);
+		}
+
+		[Fact]
 		public void InAndOutShowByTheOutPriority()
 		{
 			Advertising advertising = Build(null, go => { AdMob(go); Lovin(go); });
@@ -99,6 +122,29 @@ namespace PluginTests
 				quits = 0;
 				Network("off");
 				advertising.ShowInterstitialOutAndQuit(null);
+				Assert.Equal(1, quits);
+			}
+			finally
+			{
+				Application.quitting -= quit;
+			}
+		}
+
+		[Fact]
+		public void OutAndQuitQuitsWhenNothingHasLoaded()
+		{
+			int quits = 0;
+			System.Action quit = () => quits++;
+			Application.quitting += quit;
+			try
+			{
+				GoogleMobileAds.Api.MobileAds.NoFill = true;
+				Advertising advertising = Build(null, go => AdMob(go));
+				Engine.Update(Engine.FRAME);
+
+				advertising.ShowInterstitialOutAndQuit(Listener(m_events));
+				Engine.Update(Engine.FRAME);
+				Assert.Equal(new[] { "Failed:-1" }, m_events);
 				Assert.Equal(1, quits);
 			}
 			finally

@@ -41,6 +41,30 @@ namespace PluginTests
 		}
 
 		[Fact]
+		public void AShowEndsWhenItsVideoClosesSoALaterFailureShowsNoOtherVideo()
+		{
+			Advertising advertising = Build(null, go => { Lovin(go); Colony(go); });
+			advertising.priorityVideo = new[] { Advertising.ADCOLONY, Advertising.APPLOVIN };
+			Engine.Update(Engine.FRAME);
+
+			advertising.ShowVideoPriority(Listener(m_events));
+			Engine.Update(Engine.FRAME);
+			// AdColony has closed and has no video yet, so a show by id fails.
+			advertising.ShowVideo(null, Advertising.ADCOLONY);
+			Engine.Update(0.3);
+			advertising.ShowVideoPriority(Listener(m_events));
+			Engine.Update(0.3);
+			Assert.Equal(new[] { "Opened:7", "Finished:7", "Closed:7", "Opened:7", "Finished:7", "Closed:7" }, m_events);
+
+			// A video that fails to play closes too, and the show moves on.
+			m_events.Clear();
+			AdColony.NoFill = true;
+			advertising.ShowVideoPriority(Listener(m_events));
+			Engine.Update(0.3);
+			Assert.Equal(new[] { "Closed:7", "Finished:4", "Closed:4" }, m_events);
+		}
+
+		[Fact]
 		public void ShowAndFetchById()
 		{
 			Advertising advertising = Build(null, go => { Lovin(go); Colony(go); });
