@@ -22,7 +22,7 @@ namespace Plugin
 					{
 						if (m_instance == null)
 						{
-							m_instance = System.Activator.CreateInstance<T>();
+							m_instance = new T();
 						}
 					}
 				}
