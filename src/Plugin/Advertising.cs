@@ -446,7 +446,7 @@ namespace Plugin
 
 							if (AdvertisingAudienceNetwork.Instance.Actived && AdvertisingAudienceNetwork.Instance.EnabledInterstitial && AdvertisingAudienceNetwork.Instance.isInitializer())
 							{
-								m_advertisingsInterstitial.Add(AdvertisingAudienceNetwork.Instance.Id, (IAdvertisingInterstitial)AdvertisingAudienceNetwork.Instance);
+								m_advertisingsInterstitial.Add(AdvertisingAudienceNetwork.Instance.Id, AdvertisingAudienceNetwork.Instance);
 							}
 						}
 					}
@@ -780,7 +780,7 @@ namespace Plugin
 
 		#region Interfaces
 
-		public void ShowInterstitial(AdvertisingEvent events = null, int advertisingId = (int)0)
+		public void ShowInterstitial(AdvertisingEvent events = null, int advertisingId = 0)
 		{
 			Debug.Log ("Advertising::ShowInterstitial() > '" + advertisingId + "'");
 
@@ -788,8 +788,7 @@ namespace Plugin
 			{
 				if (isSupportInterstitial (advertisingId))
 				{
-					// The cast is redundant; the dictionary already holds this interface.
-					IAdvertisingInterstitial advertising = (IAdvertisingInterstitial)m_advertisingsInterstitial [advertisingId];
+					IAdvertisingInterstitial advertising = m_advertisingsInterstitial [advertisingId];
 					if (advertising.isInitializer ())
 					{
 						advertising.ShowInterstitial (events);
@@ -810,13 +809,13 @@ namespace Plugin
 			}
 		}
 
-		public void FetchInterstitial(AdvertisingEvent events = null, int advertisingId = (int)0){
+		public void FetchInterstitial(AdvertisingEvent events = null, int advertisingId = 0){
 			
 			Debug.Log ("Advertising::FetchInterstitial() > '" + advertisingId + "'");
 
 			if (isConnectedNetwork ()) {
 				if (isSupportInterstitial (advertisingId)) {
-					IAdvertisingInterstitial advertising = (IAdvertisingInterstitial)m_advertisingsInterstitial [advertisingId];
+					IAdvertisingInterstitial advertising = m_advertisingsInterstitial [advertisingId];
 					if (advertising.isInitializer ()) {
 						advertising.FetchInterstitial (events);
 					}
@@ -828,7 +827,7 @@ namespace Plugin
 			}
 		}
 
-		public void ShowVideo(AdvertisingEvent events = null, int advertisingId = (int)0)
+		public void ShowVideo(AdvertisingEvent events = null, int advertisingId = 0)
 		{
 			Debug.Log ("Advertising::ShowVideo() > '" + advertisingId + "'");
 
@@ -836,7 +835,7 @@ namespace Plugin
 			{
 				if (isSupportVideo (advertisingId))
 				{
-					IAdvertisingVideo advertising = (IAdvertisingVideo)m_advertisingsVideo [advertisingId];
+					IAdvertisingVideo advertising = m_advertisingsVideo [advertisingId];
 
 					if (advertising.isInitializer ()) {
 						advertising.ShowVideo (events);
@@ -855,14 +854,14 @@ namespace Plugin
 			}
 		}
 
-		public void FetchVideo(AdvertisingEvent events = null, int advertisingId = (int)0)
+		public void FetchVideo(AdvertisingEvent events = null, int advertisingId = 0)
 		{
 			Debug.Log ("Advertising::FetchVideo() > '" + advertisingId + "'");
 
 			if (isConnectedNetwork ())
 			{
 				if (isSupportVideo (advertisingId)) {
-					IAdvertisingVideo advertising = (IAdvertisingVideo)m_advertisingsVideo [advertisingId];
+					IAdvertisingVideo advertising = m_advertisingsVideo [advertisingId];
 
 					// This skips the fetch if a video is already loaded, so repeated calls do not
 					// reload it.
@@ -881,7 +880,7 @@ namespace Plugin
 		{
 			if (isSupportBanner (advertisingId)) 
 			{
-				IAdvertisingBanner advertising = (IAdvertisingBanner)m_advertisingsBanner[advertisingId];
+				IAdvertisingBanner advertising = m_advertisingsBanner[advertisingId];
 				return advertising.isConfigurateBanner ();
 			}
 
@@ -894,7 +893,7 @@ namespace Plugin
 
 			if (isSupportBanner (advertisingId)) 
 			{
-				IAdvertisingBanner advertising = (IAdvertisingBanner)m_advertisingsBanner[advertisingId];
+				IAdvertisingBanner advertising = m_advertisingsBanner[advertisingId];
 				return advertising.ConfigurateBanner (events);
 			} else {
 				Debug.Log ("Advertising::ShowBanner() > Not support banner '" + advertisingId + "'");
@@ -903,14 +902,14 @@ namespace Plugin
 			return false;
 		}
 
-		public void FetchBanner(int advertisingId = (int)0)
+		public void FetchBanner(int advertisingId = 0)
 		{
 			Debug.Log ("Advertising::FetchBanner() > '" + advertisingId + "'");
 
 			if (isConnectedNetwork ())
 			{
 				if (isSupportBanner (advertisingId)) {
-					IAdvertisingBanner advertising = (IAdvertisingBanner)m_advertisingsBanner [advertisingId];
+					IAdvertisingBanner advertising = m_advertisingsBanner [advertisingId];
 
 					if (advertising.isConfigurateBanner () && !advertising.isAvailableBanner ()) {
 						advertising.FetchBanner ();
@@ -923,7 +922,7 @@ namespace Plugin
 			}
 		}
 
-		public void ShowBanner(int advertisingId = (int)0)
+		public void ShowBanner(int advertisingId = 0)
 		{
 			Debug.Log("Advertising::ShowBanner() > '" + advertisingId + "'");
 
@@ -931,7 +930,7 @@ namespace Plugin
 			{
 				if (isSupportBanner (advertisingId))
 				{
-					IAdvertisingBanner advertising = (IAdvertisingBanner)m_advertisingsBanner [advertisingId];
+					IAdvertisingBanner advertising = m_advertisingsBanner [advertisingId];
 					// A banner shows only when it is both configured and loaded, otherwise a fetch
 					// starts (unless disabled).
 					if (advertising.isConfigurateBanner () && advertising.isAvailableBanner ())
@@ -952,11 +951,11 @@ namespace Plugin
 			}
 		}
 
-		public void HideBanner(int advertisingId = (int)0)
+		public void HideBanner(int advertisingId = 0)
 		{
 			if (isSupportBanner (advertisingId)) 
 			{
-				IAdvertisingBanner advertising = (IAdvertisingBanner)m_advertisingsBanner[advertisingId];
+				IAdvertisingBanner advertising = m_advertisingsBanner[advertisingId];
 				if (advertising.isConfigurateBanner()) 
 				{	
 					advertising.HideBanner ();
@@ -968,11 +967,11 @@ namespace Plugin
 			}
 		}
 
-		public void Tracking(Tracking tracking, int advertisingId = (int)0)
+		public void Tracking(Tracking tracking, int advertisingId = 0)
 		{
 			if (isConnectedNetwork () && isSupportTracking (advertisingId))
 			{
-				IAdvertisingTracking advertising = (IAdvertisingTracking)m_advertisingsTracking[advertisingId];
+				IAdvertisingTracking advertising = m_advertisingsTracking[advertisingId];
 
 				// Forces activation before initializing, as the web-service path does.
 				advertising.Actived = true;
